@@ -29,6 +29,7 @@ namespace UnityEngine
             objects.Clear();
             destroyed.Clear();
             Input.held.Clear();
+            pointer = default;
         }
 
         // A prefab is an asset, not a scene object: it gets no messages and is not found.
