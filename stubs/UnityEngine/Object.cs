@@ -80,9 +80,9 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 position;
-        public Transform parent;
 
-        public void SetParent(Transform parent) => this.parent = parent;
+        // Only the editor's hierarchy shows a parent.
+        public void SetParent(Transform parent) { }
     }
 
     public class Behaviour : Component { }
@@ -109,8 +109,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
-        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        public Quaternion(float x, float y, float z, float w) { }
     }
 
     public struct Vector3
