@@ -12,7 +12,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var source = original as GameObject;
-            var copy = new GameObject(source.name + "(Clone)") { tag = source.tag };
+            var copy = new GameObject(source.name + "(Clone)");
             copy.components.Clear();
             foreach (var component in source.components)
                 copy.components.Add(component.CopyTo(copy));
@@ -68,7 +68,6 @@ namespace UnityEngine
         {
             var copy = (Component)MemberwiseClone();
             copy.gameObject = owner;
-            copy.started = false;
             return copy;
         }
 
