@@ -66,7 +66,6 @@ public class Setup : MonoBehaviour
         }
 
         // gridSize must be 5, 10 or 15, because otherwise isolatedSolution is never set.
-        SolutionBinarray = new bool[gridSize, gridSize];
         SolutionBinarray = Boolify(isolatedSolution);
 
         GetComponent<Filling>().solutionarray = SolutionBinarray;
@@ -115,8 +114,7 @@ public class Setup : MonoBehaviour
     /// </summary>
     List<string> IsolatePuzzle(TextAsset text)
     {
-        List<string> ReadData = new List<string>();
-        ReadData = ReadTxT(text);
+        List<string> ReadData = ReadTxT(text);
 
         List<string> IsolatedPuzzle = new List<string>();
 
