@@ -142,19 +142,17 @@ public class Setup : MonoBehaviour
     {
         bool[,] result = new bool[gridSize, gridSize];
         int currentrow = 0;
-        int onedigit = 1;
-        int zerodigit = 0;
 
         foreach (string thisrow in input)
         {
             for (int k = 0; k < gridSize; k++)
             {
-                if (thisrow[k] == onedigit.ToString()[0])
+                if (thisrow[k] == '1')
                 {
                     //If a 1
                     result[currentrow, k] = true;
                 }
-                else if (thisrow[k] == zerodigit.ToString()[0])
+                else if (thisrow[k] == '0')
                 {
                     result[currentrow, k] = false;
                 }
