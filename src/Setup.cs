@@ -43,7 +43,7 @@ public class Setup : MonoBehaviour
         //block Array
         blockArray = new GameObject[gridSize+1,gridSize+1];
 
-        //First Task: Spawning Grid
+        //Spawning Grid
         SpawnBlocks(block);
 
         //Making Camera Location and Axes
@@ -74,7 +74,7 @@ public class Setup : MonoBehaviour
         // clues added later by CreateClues are still visible to the solver.
         GetComponent<SolvingAlgorithm>().GetInfo(Columns,Rows,gridSize);
 
-        //Task 2 - Make the Clues
+        //Making the Clues
         CreateClues(SolutionBinarray);
     }
 
