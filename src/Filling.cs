@@ -31,7 +31,7 @@ public class Filling : MonoBehaviour
         {
             for (int l = 0; l < gridsize; l++)
             {
-                binarray[0, 0] = false;
+                binarray[k, l] = false;
             }
         }
     }
